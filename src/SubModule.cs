@@ -26,21 +26,11 @@ namespace XmlTestObject
 
                 // Lecture du fichier xml
                 XmlSerializer personSerializer = new XmlSerializer(typeof(ConfigParam));
-                StreamReader sr = new StreamReader(BasePath.Name + "Modules/XmlTestObject/config.xml");
+                using StreamReader sr = new StreamReader(BasePath.Name + "Modules/XmlTestObject/config.xml");
                 this.config = (ConfigParam)personSerializer.Deserialize(sr);
                 sr.Close();
 
                 if (config.DebugOutput) { LogHelper.WriteToFile("XmlTestObject start", "Fin lecture ", "*"); }
-
-                // Installation du préfab ballista3 original pour que les règles des échelles restent
-                string sourceFilePath = BasePath.Name + "Modules/XmlTestObject/ModuleData/Prefab.xml";
-                string destFilePath = BasePath.Name + "Modules/Native/Prefabs/props_siege_ballista3.xml";
-                // The prefab is copied only when the target is absent, so a prefab already in
-                // Native is never overwritten.
-                if (CopyFile.CopyIfNonExist(sourceFilePath, destFilePath))
-                {
-                    LogHelper.WriteToFile("Installation Préfab ok", "OnGameStart", "*");
-                }
 
                 // Control config Limites
                 int val = config.CoefBallistas;
@@ -56,6 +46,16 @@ namespace XmlTestObject
 
                 val = config.MaxBallistas;
                 config.MaxBallistas = Math.Max(1, Math.Min(12, val));
+
+                // Installation du préfab ballista3 original pour que les règles des échelles restent
+                string sourceFilePath = BasePath.Name + "Modules/XmlTestObject/ModuleData/Prefab.xml";
+                string destFilePath = BasePath.Name + "Modules/Native/Prefabs/props_siege_ballista3.xml";
+                // The prefab is copied only when the target is absent, so a prefab already in
+                // Native is never overwritten.
+                if (CopyFile.CopyIfNonExist(sourceFilePath, destFilePath))
+                {
+                    LogHelper.WriteToFile("Installation Préfab ok", "OnGameStart", "*");
+                }
             }
             catch (Exception ex)
             {
