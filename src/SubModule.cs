@@ -25,9 +25,9 @@ namespace XmlTestObject
                 LogHelper.WriteToFile("Reading Xml params dir:" + BasePath.Name + "Modules/XmlTestObject/Log/", "XmlTestObject set start", BasePath.Name + "Modules/XmlTestObject/Log/");
 
                 // Lecture du fichier xml
-                XmlSerializer personSerializer = new XmlSerializer(typeof(ConfigParam));
+                XmlSerializer configSerializer = new XmlSerializer(typeof(ConfigParam));
                 using StreamReader sr = new StreamReader(BasePath.Name + "Modules/XmlTestObject/config.xml");
-                this.config = (ConfigParam)personSerializer.Deserialize(sr);
+                this.config = (ConfigParam)configSerializer.Deserialize(sr);
                 sr.Close();
 
                 if (config.DebugOutput) { LogHelper.WriteToFile("XmlTestObject start", "Fin lecture ", "*"); }
