@@ -33,19 +33,16 @@ namespace XmlTestObject
                 if (config.DebugOutput) { LogHelper.WriteToFile("XmlTestObject start", "Fin lecture ", "*"); }
 
                 // Control config Limites
-                int val = config.CoefBallistas;
                 // Values outside 3..10 are pulled to the nearest bound, e.g. 15 becomes 10 and -2
                 // becomes 3.
-                config.CoefBallistas = Math.Max(3, Math.Min(10, val));
+                config.CoefBallistas = Math.Max(3, Math.Min(10, config.CoefBallistas));
 
-                val = config.SkillValue;
                 // The upper bound is kept at 998, below the 1000 the existing comment mentions, so
                 // a ballista is never certain to be missed; the lower bound 1 means any trained
                 // player passes. Example: 1500 becomes 998, 0 becomes 1.
-                config.SkillValue = Math.Max(1, Math.Min(998, val)); // plus de chance de louper la ballista à 1000
+                config.SkillValue = Math.Max(1, Math.Min(998, config.SkillValue)); // plus de chance de louper la ballista à 1000
 
-                val = config.MaxBallistas;
-                config.MaxBallistas = Math.Max(1, Math.Min(12, val));
+                config.MaxBallistas = Math.Max(1, Math.Min(12, config.MaxBallistas));
 
                 // Installation du préfab ballista3 original pour que les règles des échelles restent
                 string sourceFilePath = BasePath.Name + "Modules/XmlTestObject/ModuleData/Prefab.xml";
