@@ -70,7 +70,7 @@ namespace XmlTestObject
         {
             if (game.GameType is Campaign)
             {
-                var campaignStarter = ((CampaignGameStarter)gameStarter);
+                var campaignStarter = (CampaignGameStarter)gameStarter;
             }
         }
 
